@@ -1,0 +1,23 @@
+using System;
+
+using RenneVik.Earthwork;
+
+namespace NetTopologySuite.Geometries;
+
+public static class GeometryExtentions
+{
+    /// <summary>
+    /// Returns only the geometry's first coordinate as a point, so for a line or polygon the
+    /// remaining vertices are dropped.
+    /// </summary>
+    public static CoordinatePoint ToCoordinatePoint(this Geometry geometry)
+    {
+        // A null geometry fails here with a clear message before Coordinate is read.
+        if (geometry == null)
+        {
+            throw new ArgumentNullException(nameof(geometry), "Geometry cannot be null.");
+        }
+        return new CoordinatePoint { X = geometry.Coordinate.X, Y = geometry.Coordinate.Y, Z = geometry.Coordinate.Z, M = geometry.Coordinate.M };
+
+    }
+}

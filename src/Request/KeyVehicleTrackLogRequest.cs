@@ -1,0 +1,16 @@
+namespace RenneVik.Earthwork.Request;
+/// <summary>
+/// 带车辆行驶轨迹主键请求类
+/// </summary>
+[Description("带车辆行驶轨迹主键请求类")]
+[DisplayName("带车辆行驶轨迹主键请求类")]
+[Serializable]
+public class KeyVehicleTrackLogRequest : IBaseId, IRequest
+{
+    /// <summary>
+    /// 主键
+    /// </summary>
+    [Display(Name = "主键"), DisplayName("主键")]
+    [Required(ErrorMessage = "{0}不能为空")]
+    public virtual long Id { set; get; }
+}

@@ -1,0 +1,18 @@
+namespace RenneVik.Earthwork.Request;
+
+/// <summary>
+/// 带作业面管理主键请求类
+/// </summary>
+[Description("带作业面管理主键请求类")]
+[DisplayName("带作业面管理主键请求类")]
+[Serializable]
+public class KeyWorkAreaRequest : IBaseId
+{
+    /// <summary>
+    /// 主键
+    /// </summary>
+    [Display(Name = "主键")]
+    [DisplayName("主键")]
+    [Required(ErrorMessage = "{0}不能为空")]
+    public virtual long Id { get; set; }
+}

@@ -1,0 +1,11 @@
+namespace RenneVik.Earthwork.Request;
+
+/// <summary>
+/// 获取作业面关联业务类型列表请求类
+/// </summary>
+[Description("获取作业面关联业务类型列表请求类")]
+[DisplayName("获取作业面关联业务类型列表请求类")]
+[Serializable]
+public class ListWorkAreaCategoryRequest : IRequest
+{
+}
