@@ -71,10 +71,8 @@ public static class ObjectExtentions
         }
 
         // 检查是否有足够的坐标形成多边形（至少需要4个坐标，包括闭合点）
-        if (source.Count() < 4)
+        if (coordinates.Length < 4)
         {
-            // The count is taken from the caller's points, not the closed ring, so three distinct
-            // points are refused even though closing them would give four.
             throw new ArgumentException("Polygon must have at least 4 coordinates to form a closed shape.", nameof(source));
         }
         return factory.CreatePolygon(coordinates);

@@ -61,9 +61,9 @@ public class TableNames : Enum, IEquatable<TableNames>
     }
 
     public static bool operator ==(TableNames left, TableNames right)
-    => left.Equals(right);
+    => left is null ? right is null : left.Equals(right);
     public static bool operator !=(TableNames left, TableNames right)
-    => !left.Equals(right);
+    => !(left == right);
     /// <summary>
     /// 隐式转换将表名转换为字符串。
     /// </summary>

@@ -2,8 +2,6 @@ using System.ComponentModel;
 
 using DotNetCore.CAP;
 
-using Furion.UnifyResult;
-
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 

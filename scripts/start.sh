@@ -1,0 +1,7 @@
+#!/usr/bin/env bash
+# Starts the program on http://127.0.0.1:5080 after PostgreSQL with PostGIS, the database
+# earthwork and the stand-in servers are up.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+bash scripts/setup.sh earthwork
+exec dotnet run --project src -- --urls http://127.0.0.1:5080

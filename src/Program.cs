@@ -1,0 +1,45 @@
+using Mapster;
+
+using Microsoft.EntityFrameworkCore;
+
+using RenneVik.Earthwork;
+using RenneVik.Earthwork.Stubs.Cap;
+
+AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+var builder = WebApplication.CreateBuilder(args);
+var connection = builder.Configuration.GetConnectionString("Default");
+var imageBaseUrl = builder.Configuration["ImageBaseUrl"];
+
+TypeAdapterConfig.GlobalSettings.Default.ShallowCopyForSameType(true);
+builder.Services.AddDbContext<EarthworkDbContext>(o => o.UseNpgsql(connection, x => x.UseNetTopologySuite(handleOrdinates: Ordinates.XYZM)));
+builder.Services.AddHttpContextAccessor();
+builder.Services.AddScoped<CurrentUser>();
+builder.Services.AddMemoryCache();
+builder.Services.AddDistributedMemoryCache();
+builder.Services.AddServices(typeof(Program).Assembly);
+builder.Services.AddControllers(o =>
+    {
+        o.Filters.Add<BadInputFilter>();
+        o.Conventions.Add(new ServiceRouteConvention());
+    })
+    .ConfigureApplicationPartManager(m => m.FeatureProviders.Add(new ServiceControllerFeatureProvider()))
+    .AddJsonOptions(o => ServiceHosting.Configure(o.JsonSerializerOptions, imageBaseUrl));
+builder.Services.AddCap(x =>
+{
+    x.UsePostgreSql(connection);
+    x.RegisterExtension(new InMemoryQueueOptionsExtension());
+    ServiceHosting.Configure(x.JsonSerializerOptions, imageBaseUrl);
+});
+
+var app = builder.Build();
+// The schema comes before CAP starts: EnsureCreated does nothing once any table, CAP's included, exists.
+using (var scope = app.Services.CreateScope())
+{
+    scope.ServiceProvider.GetRequiredService<EarthworkDbContext>().Database.EnsureCreated();
+}
+app.MapControllers();
+app.Run();
+
+public partial class Program
+{
+}
