@@ -30,6 +30,7 @@ builder.Services.AddCap(x =>
     x.RegisterExtension(new InMemoryQueueOptionsExtension());
     ServiceHosting.Configure(x.JsonSerializerOptions, imageBaseUrl);
 });
+builder.Services.AddHostedService<Scheduler>();
 
 var app = builder.Build();
 // The schema comes before CAP starts: EnsureCreated does nothing once any table, CAP's included, exists.

@@ -1,6 +1,7 @@
 using System.Net.Http.Json;
 using System.Text.Json;
 
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -17,6 +18,9 @@ public class AppFixture : WebApplicationFactory<Program>
     private static long _project = 1000;
 
     public long NewProject() => Interlocked.Increment(ref _project);
+
+    protected override void ConfigureWebHost(IWebHostBuilder builder)
+        => Array.ForEach(Scheduler.Topics, topic => builder.UseSetting($"Scheduler:{topic}", ""));
 
     /// <summary>
     /// POST to /api/earthwork/{route} as a user of the project.
