@@ -14,7 +14,8 @@ public class WorkAreaStatsTests(AppFixture app)
 
     /// <summary>
     /// A new project's areas Dig (取土), Fill (填土, 弃土) and Off (填土, statistics disabled), hauls
-    /// from Dig on Day, the day after and a month later, and those three days refreshed.
+    /// from Dig on Day, the day after and a month later (truck ids no truck row has), and those three
+    /// days refreshed.
     /// </summary>
     private async Task<(long Project, long Dig, long Fill, long Off)> SeedAsync()
     {
@@ -29,7 +30,7 @@ public class WorkAreaStatsTests(AppFixture app)
             db.AddRange(Kind(dig, WorkAreaCategory.取土), Kind(fill, WorkAreaCategory.填土), Kind(fill, WorkAreaCategory.弃土), Kind(off, WorkAreaCategory.填土));
             HaulingLog Haul(long truck, WorkArea down, WorkAreaCategory kind, DateTime at, bool valid = true) => new()
             {
-                TruckId = truck, UpAreaId = dig.Id, DownAreaId = down.Id, Category = (int)kind, UpInTime = at, DownOutTime = at.AddMinutes(20),
+                TruckId = project * 100 + truck, UpAreaId = dig.Id, DownAreaId = down.Id, Category = (int)kind, UpInTime = at, DownOutTime = at.AddMinutes(20),
                 Distance = truck, Totaloil = 2m * truck, Volume = 10m, IsValid = valid, ProjectId = project,
             };
             db.AddRange(
