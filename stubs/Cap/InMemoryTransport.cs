@@ -34,7 +34,7 @@ public sealed class InMemoryBroker
         {
             if (topics.ContainsKey(message.GetName()))
             {
-                Queue(group).Writer.TryWrite(new TransportMessage(new Dictionary<string, string>(message.Headers), message.Body));
+                Queue(group).Writer.TryWrite(new TransportMessage(new Dictionary<string, string>(message.Headers) { [Headers.Group] = group }, message.Body));
             }
         }
     }
