@@ -34,7 +34,7 @@ public sealed class InMemoryBroker
         {
             if (topics.ContainsKey(message.GetName()))
             {
-                Queue(group).Writer.TryWrite(new TransportMessage(new Dictionary<string, string>(message.Headers), message.Body));
+                Queue(group).Writer.TryWrite(new TransportMessage(new Dictionary<string, string>(message.Headers) { [Headers.Group] = group }, message.Body));
             }
         }
     }
@@ -79,7 +79,6 @@ public sealed class InMemoryConsumerClient(InMemoryBroker broker, string group) 
         while (!cancellationToken.IsCancellationRequested)
         {
             var message = await reader.ReadAsync(cancellationToken);
-            message.Headers[Headers.Group] = group;
             await OnMessageCallback(message, null);
         }
     }
