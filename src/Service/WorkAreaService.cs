@@ -3,6 +3,8 @@ using Mapster;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
+using MiniExcelLibs;
+
 using RenneVik.Earthwork.Entity;
 using RenneVik.Earthwork.Request;
 using RenneVik.Earthwork.Response;
@@ -13,7 +15,7 @@ namespace RenneVik.Earthwork.Service;
 /// <summary>
 /// Work areas and their fences.
 /// </summary>
-public class WorkAreaService(EarthworkDbContext db, CurrentUser user, IGeoFenceService geoFence, IWorkAreaCategoryService categories)
+public class WorkAreaService(EarthworkDbContext db, CurrentUser user, IGeoFenceService geoFence, IWorkAreaCategoryService categories, IWorkAreaStatsService stats)
     : CrudService<WorkArea, WorkAreaItemResponse, WorkAreaResponse, SetWorkAreaRequest, KeyWorkAreaRequest, PageWorkAreaRequest, ListWorkAreaRequest>(db, user),
     IWorkAreaService
 {
@@ -129,14 +131,89 @@ public class WorkAreaService(EarthworkDbContext db, CurrentUser user, IGeoFenceS
         }, cancellationToken);
 
     public Task<WorkAreaSumStatResponse> GetWorkAreaStatAsync(DateFilterRequest request, CancellationToken cancellationToken = default)
-        => throw new NotImplementedException();
+        => stats.GetWorkAreaStatAsync(request, cancellationToken);
 
-    public Task<IPagedList<WorkAreaStatPageResponse>> GetWorkAreaPageAsync(PageWorkAreaStatsRequest request, CancellationToken cancellationToken = default)
-        => throw new NotImplementedException();
+    public async Task<IPagedList<WorkAreaStatPageResponse>> GetWorkAreaPageAsync(PageWorkAreaStatsRequest request, CancellationToken cancellationToken = default)
+    {
+        var (count, items) = await AreaStatsAsync(request, true, cancellationToken);
+        return new PagedList<WorkAreaStatPageResponse> { PageIndex = request.PageIndex, PageSize = request.PageSize, TotalCount = count, Items = items };
+    }
 
-    public Task<FileResult> ExportWorkAreaStatSummaryAsync(PageWorkAreaStatsRequest request, CancellationToken cancellationToken = default)
-        => throw new NotImplementedException();
+    public async Task<FileResult> ExportWorkAreaStatSummaryAsync(PageWorkAreaStatsRequest request, CancellationToken cancellationToken = default)
+    {
+        var (_, items) = await AreaStatsAsync(request, false, cancellationToken);
+        return await ExcelAsync(items.Adapt<List<ExportWorkAreaStatSummaryResponse>>(), "作业面统计概要信息.xlsx", cancellationToken);
+    }
 
-    public Task<FileResult> ExportWorkAreaStatDetailAsync(PageWorkAreaStatsRequest request, CancellationToken cancellationToken = default)
-        => throw new NotImplementedException();
+    /// <summary>
+    /// Per area one row per kind, then its Comprehensive row with the totals.
+    /// </summary>
+    public async Task<FileResult> ExportWorkAreaStatDetailAsync(PageWorkAreaStatsRequest request, CancellationToken cancellationToken = default)
+    {
+        var (_, items) = await AreaStatsAsync(request, false, cancellationToken);
+        static ExportWorkAreaStatDetailResponse Row(WorkAreaStatPageResponse area, Enums.WorkAreaCategory category, CategoryStatItemResponse totals)
+        {
+            var row = area.Adapt<ExportWorkAreaStatDetailResponse>();
+            totals?.Adapt(row);
+            row.Category = category;
+            return row;
+        }
+        var rows = items.SelectMany(area => area.CategoryStatItems.Select(c => Row(area, c.Value, c.Text)).Append(Row(area, Enums.WorkAreaCategory.Comprehensive, null)));
+        return await ExcelAsync(rows.ToList(), "作业面统计详细信息.xlsx", cancellationToken);
+    }
+
+    /// <summary>
+    /// The current project's areas (AreaId 0 = all) of a kind in Category (empty = all), newest
+    /// first, one page of them or all: per kind (those of Category) the sums of its statistics in the
+    /// dates, and the totals.
+    /// </summary>
+    private async Task<(int Count, List<WorkAreaStatPageResponse> Items)> AreaStatsAsync(PageWorkAreaStatsRequest request, bool paged, CancellationToken cancellationToken)
+    {
+        var categories = (request.Category ?? []).Select(c => (int)c).ToList();
+        var areas = Db.Set<WorkArea>()
+            .Where(a => a.ProjectId == User.ProjectId && (request.AreaId == 0 || a.AreaId == request.AreaId)
+                && (categories.Count == 0 || Db.Set<WorkAreaCategoryEntity>().Any(c => c.WAId == a.Id && categories.Contains(c.Category))))
+            .OrderByDescending(a => a.Id);
+        var count = await areas.CountAsync(cancellationToken);
+        var list = await (paged ? areas.Skip((request.PageIndex - 1) * request.PageSize).Take(request.PageSize) : areas)
+            .Select(a => new { a.Id, a.Name, a.AreaName })
+            .ToListAsync(cancellationToken);
+        var ids = list.Select(a => a.Id).ToList();
+        var kinds = await Db.Set<WorkAreaCategoryEntity>()
+            .Where(c => ids.Contains(c.WAId) && (categories.Count == 0 || categories.Contains(c.Category)))
+            .Select(c => new { c.WAId, c.Category })
+            .Distinct()
+            .ToListAsync(cancellationToken);
+        var rows = await Db.Set<WorkAreaStats>()
+            .Where(s => ids.Contains(s.WAId) && (request.MinDate == null || s.StatDate >= request.MinDate) && (request.MaxDate == null || s.StatDate <= request.MaxDate))
+            .ToListAsync(cancellationToken);
+        static CategoryStatItemResponse Total(IEnumerable<CategoryStatItemResponse> items) => new()
+        {
+            SiftNum = items.Sum(i => i.SiftNum),
+            TrainNumber = items.Sum(i => i.TrainNumber),
+            TotalMileage = items.Sum(i => i.TotalMileage),
+            Totaloil = items.Sum(i => i.Totaloil),
+            TotalVolume = items.Sum(i => i.TotalVolume),
+        };
+        return (count, list.Select(area =>
+        {
+            var items = kinds.Where(k => k.WAId == area.Id).OrderBy(k => k.Category)
+                .Select(k => new ValueText<Enums.WorkAreaCategory, CategoryStatItemResponse>
+                {
+                    Value = (Enums.WorkAreaCategory)k.Category,
+                    Text = Total(rows.Where(s => s.WAId == area.Id && s.Category == k.Category).Adapt<List<CategoryStatItemResponse>>()),
+                })
+                .ToList();
+            var item = Total(items.Select(i => i.Text)).Adapt<WorkAreaStatPageResponse>();
+            (item.Id, item.WorkAreaName, item.AreaName, item.CategoryStatItems) = (area.Id, area.Name, area.AreaName, items);
+            return item;
+        }).ToList());
+    }
+
+    private static async Task<FileResult> ExcelAsync<T>(List<T> rows, string name, CancellationToken cancellationToken)
+    {
+        using var stream = new MemoryStream();
+        await stream.SaveAsAsync(rows, excelType: ExcelType.XLSX, cancellationToken: cancellationToken);
+        return new FileContentResult(stream.ToArray(), "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet") { FileDownloadName = name };
+    }
 }

@@ -1,3 +1,7 @@
+using MiniExcelLibs;
+
+using RenneVik.Core;
+
 using RenneVik.Earthwork.Entity;
 using RenneVik.Earthwork.Request;
 using RenneVik.Earthwork.Response;
@@ -76,5 +80,50 @@ public class WorkAreaStatsTests(AppFixture app)
         var months = await app.PostAsync<WorkAreaSumStatResponse>("WorkAreaStats/GetWorkAreaStat", new DateFilterRequest { WorkAreaId = fill, Type = 1 });
         Assert.Equal([(new DateTime(2024, 3, 1), 10m), (new DateTime(2024, 4, 1), 2m)], months.OilItems.Select(i => (i.Value, i.Text)));
         Assert.Equal([(new DateTime(2024, 3, 1), 40m), (new DateTime(2024, 4, 1), 10m)], months.VolumeItems.Select(i => (i.Value, i.Text)));
+    }
+
+    [Fact]
+    public async Task PageHasOneItemPerAreaAndKeepsToTheCategory()
+    {
+        var (project, dig, fill, off) = await SeedAsync();
+        var all = await app.PostAsync<PagedList<WorkAreaStatPageResponse>>("WorkArea/GetWorkAreaPage", new PageWorkAreaStatsRequest { MaxDate = Day.AddDays(1) }, project);
+        Assert.Equal([(off, 0, 0m), (fill, 4, 40m), (dig, 5, 50m)], all.Items.Select(i => (i.Id, i.TrainNumber, i.TotalVolume)));
+
+        var spoil = await app.PostAsync<PagedList<WorkAreaStatPageResponse>>("WorkArea/GetWorkAreaPage", new PageWorkAreaStatsRequest { Category = [WorkAreaCategory.弃土] }, project);
+        var item = Assert.Single(spoil.Items);
+        Assert.Equal((1, fill, 2, 20m), (spoil.TotalCount, item.Id, item.TrainNumber, item.TotalVolume));
+        Assert.Equal([WorkAreaCategory.弃土], item.CategoryStatItems.Select(c => c.Value));
+    }
+
+    private async Task<List<string>> ExcelAsync(string route, long project)
+    {
+        var response = await app.PostAsync(route, new PageWorkAreaStatsRequest { PageSize = 1 }, project);
+        Assert.True(response.IsSuccessStatusCode);
+        return MiniExcel.Query(await response.Content.ReadAsStreamAsync(), excelType: ExcelType.XLSX)
+            .Select(r => string.Join(" ", ((IDictionary<string, object>)r).Values)).ToList();
+    }
+
+    [Fact]
+    public async Task SummaryExportHasAVolumeColumnPerKind()
+    {
+        var (project, _, _, _) = await SeedAsync();
+        Assert.Equal(
+        [
+            "作业面名称 作业类型 作业量（m3） 挖土作业量（m3） 填土作业量（m3） 弃土作业量（m3） 车次 总里程 总油耗",
+            "Off 填土 0 0 0 0 0 0 0", "Fill 填土/弃土 50 0 30 20 5 6 12", "Dig 取土 60 60 0 0 6 9 18",
+        ], await ExcelAsync("WorkArea/ExportWorkAreaStatSummary", project));
+    }
+
+    [Fact]
+    public async Task DetailExportHasARowPerKindAndAComprehensiveRow()
+    {
+        var (project, _, _, _) = await SeedAsync();
+        Assert.Equal(
+        [
+            "作业面名称 作业大区 作业类型 车次 总里程 总油耗 作业量（m3）",
+            "Off North 填土 0 0 0 0", "Off North 总量 0 0 0 0",
+            "Fill North 填土 3 3 6 30", "Fill North 弃土 2 3 6 20", "Fill North 总量 5 6 12 50",
+            "Dig North 取土 6 9 18 60", "Dig North 总量 6 9 18 60",
+        ], await ExcelAsync("WorkArea/ExportWorkAreaStatDetail", project));
     }
 }
