@@ -2,6 +2,7 @@ using Mapster;
 
 using Microsoft.EntityFrameworkCore;
 
+using RenneVik.Client;
 using RenneVik.Earthwork;
 using RenneVik.Earthwork.Stubs.Cap;
 
@@ -17,6 +18,7 @@ builder.Services.AddScoped<CurrentUser>();
 builder.Services.AddMemoryCache();
 builder.Services.AddDistributedMemoryCache();
 builder.Services.AddServices(typeof(Program).Assembly);
+builder.Services.AddEarthworkClients(builder.Configuration);
 builder.Services.AddControllers(o =>
     {
         o.Filters.Add<BadInputFilter>();

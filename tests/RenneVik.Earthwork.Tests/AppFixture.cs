@@ -1,8 +1,11 @@
 using System.Net.Http.Json;
 using System.Text.Json;
 
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
+
+using RenneVik.Client;
 
 namespace RenneVik.Earthwork.Tests;
 
@@ -17,6 +20,12 @@ public class AppFixture : WebApplicationFactory<Program>
     private static long _project = 1000;
 
     public long NewProject() => Interlocked.Increment(ref _project);
+
+    /// <summary>
+    /// The program's remote clients call this in-memory server.
+    /// </summary>
+    protected override void ConfigureWebHost(IWebHostBuilder builder)
+        => builder.ConfigureServices(s => s.AddHttpClient(ClientRegistration.HttpClientName).ConfigurePrimaryHttpMessageHandler(() => Server.CreateHandler()));
 
     /// <summary>
     /// POST to /api/earthwork/{route} as a user of the project.
