@@ -79,6 +79,7 @@ public sealed class InMemoryConsumerClient(InMemoryBroker broker, string group) 
         while (!cancellationToken.IsCancellationRequested)
         {
             var message = await reader.ReadAsync(cancellationToken);
+            message.Headers[Headers.Group] = group;
             await OnMessageCallback(message, null);
         }
     }
