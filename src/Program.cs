@@ -3,6 +3,7 @@ using Mapster;
 using Microsoft.EntityFrameworkCore;
 
 using RenneVik.Earthwork;
+using RenneVik.Earthwork.Gps51;
 using RenneVik.Earthwork.Stubs.Cap;
 
 AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
@@ -17,6 +18,7 @@ builder.Services.AddScoped<CurrentUser>();
 builder.Services.AddMemoryCache();
 builder.Services.AddDistributedMemoryCache();
 builder.Services.AddServices(typeof(Program).Assembly);
+builder.Services.AddHttpClient<Gps51Client>();
 builder.Services.AddControllers(o =>
     {
         o.Filters.Add<BadInputFilter>();
