@@ -1,0 +1,164 @@
+using System.Net.Http.Json;
+
+using DotNetCore.CAP;
+
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+
+using RenneVik.Core;
+using RenneVik.Earthwork.Entity;
+using RenneVik.Earthwork.Gps51.Request;
+using RenneVik.Earthwork.Request;
+using RenneVik.Earthwork.Response;
+
+using WorkAreaCategory = RenneVik.Enums.WorkAreaCategory;
+
+namespace RenneVik.Earthwork.Tests;
+
+/// <summary>
+/// Dump trucks with the GPS51 stand-in running: devices report to it over HTTP, the program asks it.
+/// Numbers and GpsNos (the same) carry a run id, as the stand-in may outlive one test run.
+/// </summary>
+[Collection("app")]
+public class DumpTruckTests(AppFixture app)
+{
+    private static readonly HttpClient Gps51 = new();
+    private readonly string _run = Guid.NewGuid().ToString("N")[..8];
+
+    [Fact]
+    public async Task TrucksTakeTheUsersProjectAndDeletedOnesAreGone()
+    {
+        var project = app.NewProject();
+        var kept = await SetTruckAsync(project, "kept");
+        var gone = await SetTruckAsync(project, "gone");
+
+        var truck = await app.PostAsync<DumpTruckResponse>("DumpTruck/Get", new KeyDumpTruckRequest { Id = kept }, project);
+        Assert.Equal((project, 1L, 7L), (truck.ProjectId, truck.OwnerId, truck.CreateBy));
+        Assert.True(await app.PostAsync<bool>("DumpTruck/Delete", new KeyDumpTruckRequest { Id = gone }, project));
+
+        var page = await PageAsync(project);
+        Assert.Contains(page, t => t.Id == kept);
+        Assert.DoesNotContain(page, t => t.Id == gone);
+        var effective = await app.PostAsync<List<ValueText<long>>>("DumpTruck/GetEffectiveItems", null, project);
+        Assert.Contains(effective, t => t.Value == kept && t.Text == Gps(project, "kept"));
+        Assert.DoesNotContain(effective, t => t.Value == gone);
+        await app.InDbAsync(async db =>
+        {
+            var row = await db.Set<DumpTruck>().IgnoreQueryFilters().SingleAsync(t => t.Id == gone);
+            Assert.Equal((true, 7L), (row.IsDeleted, row.DeleteBy));
+        });
+    }
+
+    [Fact]
+    public async Task LastPositionsSetTheTrucksAndLogTheOneInAWorkArea()
+    {
+        var project = app.NewProject();
+        var inside = await SetTruckAsync(project, "inside");
+        var offline = await SetTruckAsync(project, "offline");
+        Assert.True(await app.PostAsync<bool>("WorkArea/SetWorkArea", new WorkAreaCategoryRequest
+        {
+            Name = $"{project}-pit",
+            FenceAreaItems = [new() { X = 120, Y = 30 }, new() { X = 120.01, Y = 30 }, new() { X = 120.01, Y = 30.01 }, new() { X = 120, Y = 30.01 }],
+            CenterCoordinate = new() { X = 120.005, Y = 30.005 },
+            Categorys = [WorkAreaCategory.取土],
+        }, project));
+        await ReportAsync(Gps(project, "inside"), 120.004, 30.004, 20000, DateTime.Now.AddMinutes(-2));
+        await ReportAsync(Gps(project, "inside"), 120.005, 30.005, 0, DateTime.Now);
+        await ReportAsync(Gps(project, "offline"), 120.5, 30.5, 30000, DateTime.Now.AddMinutes(-30));
+
+        Assert.True((await app.PostAsync("DumpTruck/GetLastPosition", null, project)).IsSuccessStatusCode);
+
+        var truck = await GetAsync(inside, project);
+        Assert.Equal((0d, "120.005,30.005", "Stopped", 12.3m), (truck.Speed, truck.CurrentPosition, truck.State.Value, truck.CurrentTotaloil));
+        truck = await GetAsync(offline, project);
+        Assert.Equal((30000d, "120.5,30.5", "Offline"), (truck.Speed, truck.CurrentPosition, truck.State.Value));
+        await app.InDbAsync(async db =>
+        {
+            var area = await db.Set<WorkArea>().SingleAsync(a => a.ProjectId == project);
+            var log = await db.Set<TruckLog>().SingleAsync(l => l.TruckId == inside);
+            Assert.Equal((area.Id, project), (log.AreaId, log.ProjectId));
+            Assert.False(await db.Set<TruckLog>().AnyAsync(l => l.TruckId == offline));
+        });
+    }
+
+    [Fact]
+    public async Task MileageOfYesterdayFromTheReports()
+    {
+        var project = app.NewProject();
+        var id = await SetTruckAsync(project, "mileage");
+        var gpsNo = Gps(project, "mileage");
+        var yesterday = DateTime.Today.AddDays(-1);
+        await ReportAsync(gpsNo, 120, 29.99, 0, yesterday.AddHours(-1));
+        await ReportAsync(gpsNo, 120, 30, 0, yesterday.AddHours(8));
+        await ReportAsync(gpsNo, 120, 30.01, 0, yesterday.AddHours(9));
+        await ReportAsync(gpsNo, 120, 30.02, 0, yesterday.AddHours(10), acc: false);
+        await ReportAsync(gpsNo, 120, 30.03, 0, yesterday.AddHours(11));
+        await ReportAsync(gpsNo, 120, 31, 0, DateTime.Today.AddMinutes(1));
+
+        var items = await app.PostAsync<List<AnalyzeMileageDetailResponse>>("DumpTruck/QueryMileageDetail", null, project);
+        var item = Assert.Single(items, i => i.Id == id);
+        Assert.Equal((gpsNo, yesterday, DateTime.Today), (item.GpsNo, item.BeginDate, item.EndDate));
+        Assert.True((await app.PostAsync("DumpTruck/AnalyzeMileageDetail", item, project)).IsSuccessStatusCode);
+
+        // Three steps of 0.01° latitude (1111.95 m each); the ignition is on from 8:00 to 10:00.
+        var truck = await GetAsync(id, project);
+        Assert.Equal((3336, 2 * 3600 * 1000), (truck.Totaldistance, truck.Totalacc));
+    }
+
+    [Fact]
+    public async Task ForwardedRecordUpdatesItsTruckAndUnknownDevicesAnswerFalse()
+    {
+        var project = app.NewProject();
+        var id = await SetTruckAsync(project, "forward");
+        var record = new ForwardMessageRequest { Deviceid = Gps(project, "forward"), Callon = 121, Callat = 31, Speed = 36000, Totaloil = 80.04, Updatetime = DateTimeOffset.Now.ToUnixTimeMilliseconds() };
+
+        Assert.True(await app.PostAsync<bool>("DumpTruck/Receive51GpsForward", record, project));
+        var truck = await GetAsync(id, project);
+        Assert.Equal((36000d, "121,31", "Moving", 80.0m), (truck.Speed, truck.CurrentPosition, truck.State.Value, truck.CurrentTotaloil));
+
+        record.Deviceid = Gps(project, "unknown");
+        Assert.False(await app.PostAsync<bool>("DumpTruck/Receive51GpsForward", record, project));
+    }
+
+    [Fact]
+    public async Task SetMessageKeepsItsOwnerProjectAndUser()
+    {
+        var project = app.NewProject();
+        app.CreateClient();
+        await app.Services.GetRequiredService<ICapPublisher>().PublishAsync("earthwork.dumptruck.set",
+            new ReceiveDumpTruckRequest { Number = Gps(project, "message"), GpsNo = Gps(project, "message"), OwnerId = 3, ProjectId = project, UserId = 9 });
+
+        DumpTruck truck = null;
+        for (var i = 0; i < 100 && truck == null; i++)
+        {
+            await Task.Delay(200);
+            await app.InDbAsync(async db => truck = await db.Set<DumpTruck>().SingleOrDefaultAsync(t => t.Number == Gps(project, "message")));
+        }
+        Assert.NotNull(truck);
+        Assert.Equal((3L, project, 9L), (truck.OwnerId, truck.ProjectId, truck.CreateBy));
+    }
+
+    private string Gps(long project, string name) => $"{_run}-{project}-{name}";
+
+    private async Task<long> SetTruckAsync(long project, string name)
+    {
+        Assert.True(await app.PostAsync<bool>("DumpTruck/Set", new SetDumpTruckRequest { Number = Gps(project, name), GpsNo = Gps(project, name), CargoCapacity = 12 }, project));
+        return (await PageAsync(project)).Single(t => t.Number == Gps(project, name)).Id;
+    }
+
+    private async Task<IEnumerable<DumpTruckItemResponse>> PageAsync(long project)
+        => (await app.PostAsync<PagedList<DumpTruckItemResponse>>("DumpTruck/Page", new PageDumpTruckRequest { PageSize = 1000 }, project)).Items;
+
+    private async Task<DumpTruckItemResponse> GetAsync(long id, long project) => (await PageAsync(project)).Single(t => t.Id == id);
+
+    /// <summary>
+    /// A device reports one position to the GPS51 stand-in; oil 12.34 litres.
+    /// </summary>
+    private async Task ReportAsync(string gpsNo, double lon, double lat, double speed, DateTime time, bool acc = true)
+    {
+        var url = app.Services.GetRequiredService<IConfiguration>()["Gps51:BaseUrl"];
+        var report = new { deviceid = gpsNo, callat = lat, callon = lon, speed, updatetime = new DateTimeOffset(time).ToUnixTimeMilliseconds(), totaloil = 12.34, acc };
+        (await Gps51.PostAsJsonAsync($"{url}/device/report", report)).EnsureSuccessStatusCode();
+    }
+}
