@@ -35,9 +35,11 @@ builder.Services.AddCap(x =>
 
 var app = builder.Build();
 // The schema comes before CAP starts: EnsureCreated does nothing once any table, CAP's included, exists.
+// CAP's own tables follow at once, so that messages can be published as soon as the program runs.
 using (var scope = app.Services.CreateScope())
 {
     scope.ServiceProvider.GetRequiredService<EarthworkDbContext>().Database.EnsureCreated();
+    await scope.ServiceProvider.GetRequiredService<DotNetCore.CAP.Persistence.IStorageInitializer>().InitializeAsync(default);
 }
 app.MapControllers();
 app.Run();

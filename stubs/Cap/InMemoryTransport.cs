@@ -16,28 +16,46 @@ public sealed class InMemoryBroker
 {
     private readonly ConcurrentDictionary<string, Channel<TransportMessage>> _queues = new();
     private readonly ConcurrentDictionary<string, ConcurrentDictionary<string, byte>> _topics = new();
+    private readonly List<TransportMessage> _unheard = [];
 
     public Channel<TransportMessage> Queue(string group) => _queues.GetOrAdd(group, _ => Channel.CreateUnbounded<TransportMessage>());
 
     public void Subscribe(string group, IEnumerable<string> topics)
     {
-        var set = _topics.GetOrAdd(group, _ => new ConcurrentDictionary<string, byte>());
-        foreach (var topic in topics)
+        lock (_unheard)
         {
-            set[topic] = 0;
-        }
-    }
-
-    public void Publish(TransportMessage message)
-    {
-        foreach (var (group, topics) in _topics)
-        {
-            if (topics.ContainsKey(message.GetName()))
+            var set = _topics.GetOrAdd(group, _ => new ConcurrentDictionary<string, byte>());
+            foreach (var topic in topics)
             {
-                Queue(group).Writer.TryWrite(new TransportMessage(new Dictionary<string, string>(message.Headers) { [Headers.Group] = group }, message.Body));
+                set[topic] = 0;
+            }
+            foreach (var message in _unheard.Where(m => set.ContainsKey(m.GetName())).ToList())
+            {
+                _unheard.Remove(message);
+                Deliver(group, message);
             }
         }
     }
+
+    /// <summary>
+    /// A message whose topic no group has subscribed yet (the consumers start a moment after the
+    /// program can publish) waits for the first group that subscribes it.
+    /// </summary>
+    public void Publish(TransportMessage message)
+    {
+        lock (_unheard)
+        {
+            var groups = _topics.Where(g => g.Value.ContainsKey(message.GetName())).Select(g => g.Key).ToList();
+            groups.ForEach(group => Deliver(group, message));
+            if (groups.Count == 0)
+            {
+                _unheard.Add(message);
+            }
+        }
+    }
+
+    private void Deliver(string group, TransportMessage message)
+        => Queue(group).Writer.TryWrite(new TransportMessage(new Dictionary<string, string>(message.Headers) { [Headers.Group] = group }, message.Body));
 }
 
 public sealed class InMemoryTransport(InMemoryBroker broker) : ITransport
