@@ -46,7 +46,7 @@ public class HttpClientProxy : DispatchProxy
     private JsonSerializerOptions _json;
     private string _route;
 
-    public static object Create(Type contract, HttpClient http, JsonSerializerOptions json)
+    internal static object Create(Type contract, HttpClient http, JsonSerializerOptions json)
     {
         var proxy = (HttpClientProxy)Create(contract, typeof(HttpClientProxy));
         proxy._http = http;
