@@ -48,13 +48,17 @@ public static class ServiceHosting
     public static void Configure(JsonSerializerOptions options, string imageBaseUrl)
     {
         options.Converters.Add(new GeoJsonConverterFactory());
+        if (string.IsNullOrEmpty(imageBaseUrl))
+        {
+            return;
+        }
         options.TypeInfoResolver = (options.TypeInfoResolver ?? new DefaultJsonTypeInfoResolver()).WithAddedModifier(info =>
         {
             foreach (var property in info.Properties.Where(p => p.Get != null && p.AttributeProvider?.IsDefined(typeof(ImageAbsoluteUrlAttribute), true) == true))
             {
                 var get = property.Get;
                 property.Get = o => get(o) is string path && path.Length > 0 && !Uri.IsWellFormedUriString(path, UriKind.Absolute)
-                    ? $"{imageBaseUrl?.TrimEnd('/')}/{path.TrimStart('/')}"
+                    ? $"{imageBaseUrl.TrimEnd('/')}/{path.TrimStart('/')}"
                     : get(o);
             }
         });
