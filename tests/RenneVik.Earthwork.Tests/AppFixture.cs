@@ -2,7 +2,12 @@ using System.Net.Http.Json;
 using System.Text.Json;
 
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+
+using RenneVik.Core;
+using RenneVik.Earthwork.Request;
+using RenneVik.Earthwork.Response;
 
 namespace RenneVik.Earthwork.Tests;
 
@@ -14,7 +19,11 @@ public class AppFixture : WebApplicationFactory<Program>
 {
     public static readonly JsonSerializerOptions Json = CreateJson();
 
+    private static readonly HttpClient Gps51 = new();
+
     private static long _project = 1000;
+
+    private readonly string _run = Guid.NewGuid().ToString("N")[..8];
 
     public long NewProject() => Interlocked.Increment(ref _project);
 
@@ -38,6 +47,31 @@ public class AppFixture : WebApplicationFactory<Program>
         var response = await PostAsync(route, body, projectId);
         Assert.True(response.IsSuccessStatusCode, $"{route}: {(int)response.StatusCode} {await response.Content.ReadAsStringAsync()}");
         return response.Content.Headers.ContentLength == 0 ? default : await response.Content.ReadFromJsonAsync<T>(Json);
+    }
+
+    /// <summary>
+    /// A truck number and GpsNo (the same) of the project, with a run id, as the GPS51 stand-in may
+    /// outlive one test run.
+    /// </summary>
+    public string Gps(long project, string name) => $"{_run}-{project}-{name}";
+
+    /// <summary>
+    /// A truck of the project numbered Gps(project, name); its id.
+    /// </summary>
+    public async Task<long> SetTruckAsync(long project, string name)
+    {
+        Assert.True(await PostAsync<bool>("DumpTruck/Set", new SetDumpTruckRequest { Number = Gps(project, name), GpsNo = Gps(project, name), CargoCapacity = 12 }, project));
+        return (await PostAsync<List<ValueText<long>>>("DumpTruck/GetEffectiveItems", null, project)).Single(t => t.Text == Gps(project, name)).Value;
+    }
+
+    /// <summary>
+    /// A device reports one position to the GPS51 stand-in; oil 12.34 litres.
+    /// </summary>
+    public async Task ReportAsync(string gpsNo, double lon, double lat, double speed, DateTime time, bool acc = true)
+    {
+        var url = Services.GetRequiredService<IConfiguration>()["Gps51:BaseUrl"];
+        var report = new { deviceid = gpsNo, callat = lat, callon = lon, speed, updatetime = new DateTimeOffset(time).ToUnixTimeMilliseconds(), totaloil = 12.34, acc };
+        (await Gps51.PostAsJsonAsync($"{url}/device/report", report)).EnsureSuccessStatusCode();
     }
 
     public async Task InDbAsync(Func<EarthworkDbContext, Task> action)

@@ -1,9 +1,6 @@
-using System.Net.Http.Json;
-
 using DotNetCore.CAP;
 
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 
 using RenneVik.Core;
@@ -23,15 +20,12 @@ namespace RenneVik.Earthwork.Tests;
 [Collection("app")]
 public class DumpTruckTests(AppFixture app)
 {
-    private static readonly HttpClient Gps51 = new();
-    private readonly string _run = Guid.NewGuid().ToString("N")[..8];
-
     [Fact]
     public async Task TrucksTakeTheUsersProjectAndDeletedOnesAreGone()
     {
         var project = app.NewProject();
-        var kept = await SetTruckAsync(project, "kept");
-        var gone = await SetTruckAsync(project, "gone");
+        var kept = await app.SetTruckAsync(project, "kept");
+        var gone = await app.SetTruckAsync(project, "gone");
 
         var truck = await app.PostAsync<DumpTruckResponse>("DumpTruck/Get", new KeyDumpTruckRequest { Id = kept }, project);
         Assert.Equal((project, 1L, 7L), (truck.ProjectId, truck.OwnerId, truck.CreateBy));
@@ -41,7 +35,7 @@ public class DumpTruckTests(AppFixture app)
         Assert.Contains(page, t => t.Id == kept);
         Assert.DoesNotContain(page, t => t.Id == gone);
         var effective = await app.PostAsync<List<ValueText<long>>>("DumpTruck/GetEffectiveItems", null, project);
-        Assert.Contains(effective, t => t.Value == kept && t.Text == Gps(project, "kept"));
+        Assert.Contains(effective, t => t.Value == kept && t.Text == app.Gps(project, "kept"));
         Assert.DoesNotContain(effective, t => t.Value == gone);
         await app.InDbAsync(async db =>
         {
@@ -54,8 +48,8 @@ public class DumpTruckTests(AppFixture app)
     public async Task LastPositionsSetTheTrucksAndLogTheOneInAWorkArea()
     {
         var project = app.NewProject();
-        var inside = await SetTruckAsync(project, "inside");
-        var offline = await SetTruckAsync(project, "offline");
+        var inside = await app.SetTruckAsync(project, "inside");
+        var offline = await app.SetTruckAsync(project, "offline");
         Assert.True(await app.PostAsync<bool>("WorkArea/SetWorkArea", new WorkAreaCategoryRequest
         {
             Name = $"{project}-pit",
@@ -63,9 +57,9 @@ public class DumpTruckTests(AppFixture app)
             CenterCoordinate = new() { X = 120.005, Y = 30.005 },
             Categorys = [WorkAreaCategory.取土],
         }, project));
-        await ReportAsync(Gps(project, "inside"), 120.004, 30.004, 20000, DateTime.Now.AddMinutes(-2));
-        await ReportAsync(Gps(project, "inside"), 120.005, 30.005, 0, DateTime.Now);
-        await ReportAsync(Gps(project, "offline"), 120.5, 30.5, 30000, DateTime.Now.AddMinutes(-30));
+        await app.ReportAsync(app.Gps(project, "inside"), 120.004, 30.004, 20000, DateTime.Now.AddMinutes(-2));
+        await app.ReportAsync(app.Gps(project, "inside"), 120.005, 30.005, 0, DateTime.Now);
+        await app.ReportAsync(app.Gps(project, "offline"), 120.5, 30.5, 30000, DateTime.Now.AddMinutes(-30));
 
         Assert.True((await app.PostAsync("DumpTruck/GetLastPosition", null, project)).IsSuccessStatusCode);
 
@@ -86,15 +80,15 @@ public class DumpTruckTests(AppFixture app)
     public async Task MileageOfYesterdayFromTheReports()
     {
         var project = app.NewProject();
-        var id = await SetTruckAsync(project, "mileage");
-        var gpsNo = Gps(project, "mileage");
+        var id = await app.SetTruckAsync(project, "mileage");
+        var gpsNo = app.Gps(project, "mileage");
         var yesterday = DateTime.Today.AddDays(-1);
-        await ReportAsync(gpsNo, 120, 29.99, 0, yesterday.AddHours(-1));
-        await ReportAsync(gpsNo, 120, 30, 0, yesterday.AddHours(8));
-        await ReportAsync(gpsNo, 120, 30.01, 0, yesterday.AddHours(9));
-        await ReportAsync(gpsNo, 120, 30.02, 0, yesterday.AddHours(10), acc: false);
-        await ReportAsync(gpsNo, 120, 30.03, 0, yesterday.AddHours(11));
-        await ReportAsync(gpsNo, 120, 31, 0, DateTime.Today.AddMinutes(1));
+        await app.ReportAsync(gpsNo, 120, 29.99, 0, yesterday.AddHours(-1));
+        await app.ReportAsync(gpsNo, 120, 30, 0, yesterday.AddHours(8));
+        await app.ReportAsync(gpsNo, 120, 30.01, 0, yesterday.AddHours(9));
+        await app.ReportAsync(gpsNo, 120, 30.02, 0, yesterday.AddHours(10), acc: false);
+        await app.ReportAsync(gpsNo, 120, 30.03, 0, yesterday.AddHours(11));
+        await app.ReportAsync(gpsNo, 120, 31, 0, DateTime.Today.AddMinutes(1));
 
         var items = await app.PostAsync<List<AnalyzeMileageDetailResponse>>("DumpTruck/QueryMileageDetail", null, project);
         var item = Assert.Single(items, i => i.Id == id);
@@ -110,14 +104,14 @@ public class DumpTruckTests(AppFixture app)
     public async Task ForwardedRecordUpdatesItsTruckAndUnknownDevicesAnswerFalse()
     {
         var project = app.NewProject();
-        var id = await SetTruckAsync(project, "forward");
-        var record = new ForwardMessageRequest { Deviceid = Gps(project, "forward"), Callon = 121, Callat = 31, Speed = 36000, Totaloil = 80.04, Updatetime = DateTimeOffset.Now.ToUnixTimeMilliseconds() };
+        var id = await app.SetTruckAsync(project, "forward");
+        var record = new ForwardMessageRequest { Deviceid = app.Gps(project, "forward"), Callon = 121, Callat = 31, Speed = 36000, Totaloil = 80.04, Updatetime = DateTimeOffset.Now.ToUnixTimeMilliseconds() };
 
         Assert.True(await app.PostAsync<bool>("DumpTruck/Receive51GpsForward", record, project));
         var truck = await GetAsync(id, project);
         Assert.Equal((36000d, "121,31", "Moving", 80.0m), (truck.Speed, truck.CurrentPosition, truck.State.Value, truck.CurrentTotaloil));
 
-        record.Deviceid = Gps(project, "unknown");
+        record.Deviceid = app.Gps(project, "unknown");
         Assert.False(await app.PostAsync<bool>("DumpTruck/Receive51GpsForward", record, project));
     }
 
@@ -127,38 +121,20 @@ public class DumpTruckTests(AppFixture app)
         var project = app.NewProject();
         app.CreateClient();
         await app.Services.GetRequiredService<ICapPublisher>().PublishAsync("earthwork.dumptruck.set",
-            new ReceiveDumpTruckRequest { Number = Gps(project, "message"), GpsNo = Gps(project, "message"), OwnerId = 3, ProjectId = project, UserId = 9 });
+            new ReceiveDumpTruckRequest { Number = app.Gps(project, "message"), GpsNo = app.Gps(project, "message"), OwnerId = 3, ProjectId = project, UserId = 9 });
 
         DumpTruck truck = null;
         for (var i = 0; i < 100 && truck == null; i++)
         {
             await Task.Delay(200);
-            await app.InDbAsync(async db => truck = await db.Set<DumpTruck>().SingleOrDefaultAsync(t => t.Number == Gps(project, "message")));
+            await app.InDbAsync(async db => truck = await db.Set<DumpTruck>().SingleOrDefaultAsync(t => t.Number == app.Gps(project, "message")));
         }
         Assert.NotNull(truck);
         Assert.Equal((3L, project, 9L), (truck.OwnerId, truck.ProjectId, truck.CreateBy));
-    }
-
-    private string Gps(long project, string name) => $"{_run}-{project}-{name}";
-
-    private async Task<long> SetTruckAsync(long project, string name)
-    {
-        Assert.True(await app.PostAsync<bool>("DumpTruck/Set", new SetDumpTruckRequest { Number = Gps(project, name), GpsNo = Gps(project, name), CargoCapacity = 12 }, project));
-        return (await PageAsync(project)).Single(t => t.Number == Gps(project, name)).Id;
     }
 
     private async Task<IEnumerable<DumpTruckItemResponse>> PageAsync(long project)
         => (await app.PostAsync<PagedList<DumpTruckItemResponse>>("DumpTruck/Page", new PageDumpTruckRequest { PageSize = 1000 }, project)).Items;
 
     private async Task<DumpTruckItemResponse> GetAsync(long id, long project) => (await PageAsync(project)).Single(t => t.Id == id);
-
-    /// <summary>
-    /// A device reports one position to the GPS51 stand-in; oil 12.34 litres.
-    /// </summary>
-    private async Task ReportAsync(string gpsNo, double lon, double lat, double speed, DateTime time, bool acc = true)
-    {
-        var url = app.Services.GetRequiredService<IConfiguration>()["Gps51:BaseUrl"];
-        var report = new { deviceid = gpsNo, callat = lat, callon = lon, speed, updatetime = new DateTimeOffset(time).ToUnixTimeMilliseconds(), totaloil = 12.34, acc };
-        (await Gps51.PostAsJsonAsync($"{url}/device/report", report)).EnsureSuccessStatusCode();
-    }
 }

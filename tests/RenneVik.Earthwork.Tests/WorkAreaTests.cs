@@ -30,7 +30,7 @@ public class WorkAreaTests(AppFixture app)
 
     private static CoordinatePoint P(double x, double y) => new() { X = x, Y = y, Z = 8, M = 2 };
 
-    private static WorkAreaCategoryRequest Area(string name, double x, double y, params WorkAreaCategory[] kinds)
+    internal static WorkAreaCategoryRequest Area(string name, double x, double y, params WorkAreaCategory[] kinds)
         => new() { Name = name, FenceAreaItems = Square(x, y), CenterCoordinate = P(x + 0.005, y + 0.005), Categorys = kinds };
 
     private static IEnumerable<(double, double, double, double)> Ordinates(IEnumerable<CoordinatePoint> points)
