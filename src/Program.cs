@@ -2,7 +2,9 @@ using Mapster;
 
 using Microsoft.EntityFrameworkCore;
 
+using RenneVik.Client;
 using RenneVik.Earthwork;
+using RenneVik.Earthwork.Gps51;
 using RenneVik.Earthwork.Stubs.Cap;
 
 AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
@@ -17,6 +19,8 @@ builder.Services.AddScoped<CurrentUser>();
 builder.Services.AddMemoryCache();
 builder.Services.AddDistributedMemoryCache();
 builder.Services.AddServices(typeof(Program).Assembly);
+builder.Services.AddEarthworkClients(builder.Configuration);
+builder.Services.AddHttpClient<Gps51Client>();
 builder.Services.AddControllers(o =>
     {
         o.Filters.Add<BadInputFilter>();
@@ -34,9 +38,11 @@ builder.Services.AddHostedService<Scheduler>();
 
 var app = builder.Build();
 // The schema comes before CAP starts: EnsureCreated does nothing once any table, CAP's included, exists.
+// CAP's own tables follow at once, so that messages can be published as soon as the program runs.
 using (var scope = app.Services.CreateScope())
 {
     scope.ServiceProvider.GetRequiredService<EarthworkDbContext>().Database.EnsureCreated();
+    await scope.ServiceProvider.GetRequiredService<DotNetCore.CAP.Persistence.IStorageInitializer>().InitializeAsync(default);
 }
 app.MapControllers();
 app.Run();

@@ -12,7 +12,7 @@ public class Scheduler(ICapPublisher publisher, IBootstrapper bootstrapper, ICon
 
     protected override async Task ExecuteAsync(CancellationToken stoppingToken)
     {
-        // CAP's bootstrapper is a BackgroundService whose work ends once CAP has its tables and runs.
+        // CAP's bootstrapper is a BackgroundService whose work ends once CAP sends and receives.
         await (((BackgroundService)bootstrapper).ExecuteTask ?? Task.CompletedTask);
         await Task.WhenAll(Topics.Select(topic => TickAsync(topic, configuration.GetValue<TimeSpan?>($"Scheduler:{topic}"), stoppingToken)));
     }

@@ -1,7 +1,8 @@
+using Microsoft.AspNetCore.Hosting;
+
 using MiniExcelLibs;
 
 using RenneVik.Core;
-
 using RenneVik.Earthwork.Entity;
 using RenneVik.Earthwork.Request;
 using RenneVik.Earthwork.Response;
@@ -125,5 +126,37 @@ public class WorkAreaStatsTests(AppFixture app)
             "Fill North 填土 3 3 6 30", "Fill North 弃土 2 3 6 20", "Fill North 总量 5 6 12 50",
             "Dig North 取土 6 9 18 60", "Dig North 总量 6 9 18 60",
         ], await ExcelAsync("WorkArea/ExportWorkAreaStatDetail", project));
+    }
+}
+
+/// <summary>
+/// The scheduler on a host of its own that ticks the last positions each second.
+/// </summary>
+[Collection("app")]
+public class SchedulerTests(SchedulerTests.TickingApp app) : IClassFixture<SchedulerTests.TickingApp>
+{
+    public class TickingApp : AppFixture
+    {
+        protected override void ConfigureWebHost(IWebHostBuilder builder)
+        {
+            base.ConfigureWebHost(builder);
+            builder.UseSetting("Scheduler:earthwork.dumptruck.lastposition", "00:00:01");
+        }
+    }
+
+    [Fact]
+    public async Task ReportedPositionsReachTheTruckWithoutAnyCall()
+    {
+        var project = app.NewProject();
+        var truck = await app.SetTruckAsync(project, "ticked");
+        await app.ReportAsync(app.Gps(project, "ticked"), 120.1, 30.2, 15000, DateTime.Now);
+
+        DumpTruckResponse state = null;
+        for (var i = 0; i < 50 && state?.CurrentPosition != "120.1,30.2"; i++)
+        {
+            await Task.Delay(200);
+            state = await app.PostAsync<DumpTruckResponse>("DumpTruck/Get", new KeyDumpTruckRequest { Id = truck }, project);
+        }
+        Assert.Equal(("120.1,30.2", "Moving"), (state.CurrentPosition, state.State?.Value));
     }
 }
