@@ -3,8 +3,6 @@ using System.Globalization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
-using MiniExcelLibs;
-
 using RenneVik.Earthwork.Entity;
 using RenneVik.Earthwork.Request;
 using RenneVik.Earthwork.Response;
@@ -98,12 +96,7 @@ public class HaulingLogService(EarthworkDbContext db, CurrentUser user)
         }, cancellationToken);
 
     public async Task<FileResult> ExportWorkTrajectoryPageAsync(PageTrackFilterRequest request, CancellationToken cancellationToken = default)
-    {
-        var rows = await Trajectories(request).ToListAsync(cancellationToken);
-        using var stream = new MemoryStream();
-        await stream.SaveAsAsync(rows, excelType: ExcelType.XLSX, cancellationToken: cancellationToken);
-        return new FileContentResult(stream.ToArray(), "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet") { FileDownloadName = "运输记录.xlsx" };
-    }
+        => await ExcelExport.ToFileAsync(await Trajectories(request).ToListAsync(cancellationToken), "运输记录.xlsx", cancellationToken);
 
     public async Task<ValueText<decimal, int>> GetTotalVolumeAsync(PageTrackFilterRequest request, CancellationToken cancellationToken = default)
     {

@@ -3,8 +3,6 @@ using Mapster;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
-using MiniExcelLibs;
-
 using RenneVik.Earthwork.Entity;
 using RenneVik.Earthwork.Request;
 using RenneVik.Earthwork.Response;
@@ -142,7 +140,7 @@ public class WorkAreaService(EarthworkDbContext db, CurrentUser user, IGeoFenceS
     public async Task<FileResult> ExportWorkAreaStatSummaryAsync(PageWorkAreaStatsRequest request, CancellationToken cancellationToken = default)
     {
         var (_, items) = await AreaStatsAsync(request, false, cancellationToken);
-        return await ExcelAsync(items.Adapt<List<ExportWorkAreaStatSummaryResponse>>(), "作业面统计概要信息.xlsx", cancellationToken);
+        return await ExcelExport.ToFileAsync(items.Adapt<List<ExportWorkAreaStatSummaryResponse>>(), "作业面统计概要信息.xlsx", cancellationToken);
     }
 
     /// <summary>
@@ -159,7 +157,7 @@ public class WorkAreaService(EarthworkDbContext db, CurrentUser user, IGeoFenceS
             return row;
         }
         var rows = items.SelectMany(area => area.CategoryStatItems.Select(c => Row(area, c.Value, c.Text)).Append(Row(area, Enums.WorkAreaCategory.Comprehensive, null)));
-        return await ExcelAsync(rows.ToList(), "作业面统计详细信息.xlsx", cancellationToken);
+        return await ExcelExport.ToFileAsync(rows, "作业面统计详细信息.xlsx", cancellationToken);
     }
 
     /// <summary>
@@ -208,12 +206,5 @@ public class WorkAreaService(EarthworkDbContext db, CurrentUser user, IGeoFenceS
             (item.Id, item.WorkAreaName, item.AreaName, item.CategoryStatItems) = (area.Id, area.Name, area.AreaName, items);
             return item;
         }).ToList());
-    }
-
-    private static async Task<FileResult> ExcelAsync<T>(List<T> rows, string name, CancellationToken cancellationToken)
-    {
-        using var stream = new MemoryStream();
-        await stream.SaveAsAsync(rows, excelType: ExcelType.XLSX, cancellationToken: cancellationToken);
-        return new FileContentResult(stream.ToArray(), "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet") { FileDownloadName = name };
     }
 }

@@ -110,7 +110,7 @@ public class WorkAreaStatsTests(AppFixture app)
         var (project, _, _, _) = await SeedAsync();
         Assert.Equal(
         [
-            "作业面名称 作业类型 作业量（m3） 挖土作业量（m3） 填土作业量（m3） 弃土作业量（m3） 车次 总里程 总油耗",
+            "作业面名称 作业类型 总作业量（m3） 挖土作业量（m3） 填土作业量（m3） 弃土作业量（m3） 总车次 总里程（KM） 总油耗（L）",
             "Off 填土 0 0 0 0 0 0 0", "Fill 填土/弃土 50 0 30 20 5 6 12", "Dig 取土 60 60 0 0 6 9 18",
         ], await ExcelAsync("WorkArea/ExportWorkAreaStatSummary", project));
     }
@@ -121,7 +121,7 @@ public class WorkAreaStatsTests(AppFixture app)
         var (project, _, _, _) = await SeedAsync();
         Assert.Equal(
         [
-            "作业面名称 作业大区 作业类型 车次 总里程 总油耗 作业量（m3）",
+            "作业面名称 作业大区 作业类型 车次 总里程（KM） 总油耗（L） 作业量（m3）",
             "Off North 填土 0 0 0 0", "Off North 总量 0 0 0 0",
             "Fill North 填土 3 3 6 30", "Fill North 弃土 2 3 6 20", "Fill North 总量 5 6 12 50",
             "Dig North 取土 6 9 18 60", "Dig North 总量 6 9 18 60",
