@@ -75,4 +75,17 @@ public class StartTests(AppFixture app)
         });
         Assert.True(app.Services.GetRequiredService<IBootstrapper>().IsStarted);
     }
+
+    [Fact]
+    public async Task MissingRequiredValueAnswers400AndImagePathsAreWrittenAbsolute()
+    {
+        var response = await app.PostAsync("WorkArea/SetWorkArea", new { fenceAreaItems = Array.Empty<object>(), centerCoordinate = new { x = 1 } });
+        Assert.Equal(System.Net.HttpStatusCode.BadRequest, response.StatusCode);
+        Assert.Contains("工作区域名称不能为空", await response.Content.ReadAsStringAsync());
+
+        var project = app.NewProject();
+        Assert.True(await app.PostAsync<bool>("DumpTruck/Set", new { number = $"IMG-{project}", photo = "trucks/1.png" }, project));
+        var page = await app.PostAsync<System.Text.Json.JsonElement>("DumpTruck/Page", new { pageIndex = 1, pageSize = 1 }, project);
+        Assert.Equal("http://127.0.0.1:5080/images/trucks/1.png", page.GetProperty("items")[0].GetProperty("photo").GetString());
+    }
 }
