@@ -175,14 +175,10 @@ public class HaulingLogTests(AppFixture app)
             return db.SaveChangesAsync();
         });
 
-        // Published again each second until seen: the consumer may still be subscribing.
+        await app.Services.GetRequiredService<ICapPublisher>().PublishAsync("earthwork.haulinglog.analyze", "HL6-8");
         WorkTrajectoryResponse haul = null;
         for (var i = 0; i < 100 && haul?.Totaloil != 5m; i++)
         {
-            if (i % 10 == 0)
-            {
-                await app.Services.GetRequiredService<ICapPublisher>().PublishAsync("earthwork.haulinglog.analyze", "HL6-8");
-            }
             await Task.Delay(100);
             haul = (await TrajectoriesAsync(new { dumpTruckId = truck.Id })).Items.SingleOrDefault();
         }
