@@ -84,18 +84,13 @@ public class DumpTruckService(EarthworkDbContext db, CurrentUser user, Gps51Clie
     /// </summary>
     private async Task ApplyAsync(DumpTruck truck, ForwardMessageRequest record, CancellationToken cancellationToken)
     {
-        var time = DateTimeOffset.FromUnixTimeMilliseconds(record.Updatetime).LocalDateTime;
+        var position = record.ToTruckPosition(truck.GpsNo);
         truck.Speed = record.Speed;
         truck.CurrentPosition = $"{record.Callon},{record.Callat}";
         truck.CurrentTotaloil = (decimal)Math.Round(record.Totaloil, 1);
-        truck.State = time < DateTime.Now.AddMinutes(-10) ? DeviceStatus.Offline : record.Speed > 0 ? DeviceStatus.Moving : DeviceStatus.Stopped;
+        truck.State = position.Time < DateTime.Now.AddMinutes(-10) ? DeviceStatus.Offline : record.Speed > 0 ? DeviceStatus.Moving : DeviceStatus.Stopped;
         truck.ModifyTime = DateTime.Now;
         await Db.SaveChangesAsync(cancellationToken);
-        await truckLogService.WriteAsync(new SetTruckPositionRequest
-        {
-            TruckKey = truck.GpsNo,
-            Location = ObjectExtentions.factory.CreatePoint(new Coordinate(record.Callon, record.Callat)),
-            Time = time,
-        }, cancellationToken);
+        await truckLogService.WriteAsync(position, cancellationToken);
     }
 }

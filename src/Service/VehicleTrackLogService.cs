@@ -5,6 +5,7 @@ using Microsoft.Extensions.Caching.Distributed;
 
 using RenneVik.Earthwork.Entity;
 using RenneVik.Earthwork.Gps51;
+using RenneVik.Earthwork.Gps51.Request;
 using RenneVik.Earthwork.Request;
 using RenneVik.Earthwork.Response;
 
@@ -66,12 +67,7 @@ public class VehicleTrackLogService(EarthworkDbContext db, CurrentUser user, Gps
         await Db.SaveChangesAsync(cancellationToken);
         foreach (var record in fresh)
         {
-            await truckLogService.WriteAsync(new SetTruckPositionRequest
-            {
-                TruckKey = request.DeviceId,
-                Location = ObjectExtentions.factory.CreatePoint(new Coordinate(record.Callon, record.Callat)),
-                Time = DateTimeOffset.FromUnixTimeMilliseconds(record.Updatetime).LocalDateTime,
-            }, cancellationToken);
+            await truckLogService.WriteAsync(record.ToTruckPosition(request.DeviceId), cancellationToken);
         }
         await cache.SetStringAsync(Key(request.DeviceId), request.EndDate.ToString("O", CultureInfo.InvariantCulture), cancellationToken);
         return request.DeviceId;

@@ -1,3 +1,5 @@
+using RenneVik.Earthwork.Request;
+
 namespace RenneVik.Earthwork.Gps51.Request;
 
 /// <summary>
@@ -45,4 +47,18 @@ public class ForwardMessageRequest : IRequest
     /// Second tank sensor, 1/100 litre.
     /// </summary>
     public virtual int Ad1 { get; set; }
+}
+
+public static class ForwardMessageRequestExtensions
+{
+    /// <summary>
+    /// The record as the truck's position for the truck log: its point (lon, lat) and its
+    /// server-local time.
+    /// </summary>
+    public static SetTruckPositionRequest ToTruckPosition(this ForwardMessageRequest record, string truckKey) => new()
+    {
+        TruckKey = truckKey,
+        Location = ObjectExtentions.factory.CreatePoint(new Coordinate(record.Callon, record.Callat)),
+        Time = DateTimeOffset.FromUnixTimeMilliseconds(record.Updatetime).LocalDateTime,
+    };
 }
