@@ -1,3 +1,5 @@
+using System.Globalization;
+
 using Microsoft.EntityFrameworkCore;
 
 using RenneVik.Earthwork.Entity;
@@ -59,7 +61,7 @@ public class DumpTruckService(EarthworkDbContext db, CurrentUser user, Gps51Clie
 
     public async Task<bool> Receive51GpsForwardAsync(ForwardMessageRequest request, CancellationToken cancellationToken = default)
     {
-        var truck = await Db.Set<DumpTruck>().OrderBy(t => t.Id).FirstOrDefaultAsync(t => t.GpsNo == request.Deviceid, cancellationToken);
+        var truck = string.IsNullOrEmpty(request.Deviceid) ? null : await Db.Set<DumpTruck>().OrderBy(t => t.Id).FirstOrDefaultAsync(t => t.GpsNo == request.Deviceid, cancellationToken);
         if (truck == null)
         {
             return false;
@@ -86,7 +88,7 @@ public class DumpTruckService(EarthworkDbContext db, CurrentUser user, Gps51Clie
     {
         var position = record.ToTruckPosition(truck.GpsNo);
         truck.Speed = record.Speed;
-        truck.CurrentPosition = $"{record.Callon},{record.Callat}";
+        truck.CurrentPosition = string.Create(CultureInfo.InvariantCulture, $"{record.Callon},{record.Callat}");
         truck.CurrentTotaloil = (decimal)Math.Round(record.Totaloil, 1);
         truck.State = position.Time < DateTime.Now.AddMinutes(-10) ? DeviceStatus.Offline : record.Speed > 0 ? DeviceStatus.Moving : DeviceStatus.Stopped;
         truck.ModifyTime = DateTime.Now;

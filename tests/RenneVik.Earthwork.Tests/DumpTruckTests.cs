@@ -1,3 +1,5 @@
+using System.Globalization;
+
 using DotNetCore.CAP;
 
 using Microsoft.EntityFrameworkCore;
@@ -105,14 +107,35 @@ public class DumpTruckTests(AppFixture app)
     {
         var project = app.NewProject();
         var id = await app.SetTruckAsync(project, "forward");
-        var record = new ForwardMessageRequest { Deviceid = app.Gps(project, "forward"), Callon = 121, Callat = 31, Speed = 36000, Totaloil = 80.04, Updatetime = DateTimeOffset.Now.ToUnixTimeMilliseconds() };
+        var record = new ForwardMessageRequest { Deviceid = app.Gps(project, "forward"), Callon = 121.5, Callat = 31.5, Speed = 36000, Totaloil = 80.04, Updatetime = DateTimeOffset.Now.ToUnixTimeMilliseconds() };
 
-        Assert.True(await app.PostAsync<bool>("DumpTruck/Receive51GpsForward", record, project));
+        // The position is written "lon,lat" whatever the server's culture.
+        CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.True(await app.PostAsync<bool>("DumpTruck/Receive51GpsForward", record, project));
+        }
+        finally
+        {
+            CultureInfo.DefaultThreadCurrentCulture = null;
+        }
         var truck = await GetAsync(id, project);
-        Assert.Equal((36000d, "121,31", "Moving", 80.0m), (truck.Speed, truck.CurrentPosition, truck.State.Value, truck.CurrentTotaloil));
+        Assert.Equal((36000d, "121.5,31.5", "Moving", 80.0m), (truck.Speed, truck.CurrentPosition, truck.State.Value, truck.CurrentTotaloil));
 
         record.Deviceid = app.Gps(project, "unknown");
         Assert.False(await app.PostAsync<bool>("DumpTruck/Receive51GpsForward", record, project));
+
+        // A record without a device id leaves the trucks that have none alone.
+        await app.InDbAsync(db =>
+        {
+            db.AddRange(new DumpTruck { Number = $"{project}-null", ProjectId = project }, new DumpTruck { Number = $"{project}-blank", GpsNo = "", ProjectId = project });
+            return db.SaveChangesAsync();
+        });
+        foreach (var none in new[] { null, "" })
+        {
+            record.Deviceid = none;
+            Assert.False(await app.PostAsync<bool>("DumpTruck/Receive51GpsForward", record, project));
+        }
     }
 
     [Fact]
