@@ -35,6 +35,25 @@ public class WorkAreaService(EarthworkDbContext db, CurrentUser user, IGeoFenceS
     public override async Task<bool> SetAsync(SetWorkAreaRequest request, CancellationToken cancellationToken = default)
         => await SaveWorkAreaAsync(request, cancellationToken) != null;
 
+    /// <summary>
+    /// Reloads the fences of the items' projects once the transaction has ended, so that a refused
+    /// Sync leaves only the stored fences.
+    /// </summary>
+    public override async Task<bool> SyncAsync(SyncRequest<SetWorkAreaRequest> request, CancellationToken cancellationToken = default)
+    {
+        try
+        {
+            return await base.SyncAsync(request, cancellationToken);
+        }
+        finally
+        {
+            foreach (var projectId in (request.Items ?? []).Select(i => i.ProjectId == 0 ? User.ProjectId : i.ProjectId).Distinct())
+            {
+                await geoFence.RefreshAsync(projectId, cancellationToken);
+            }
+        }
+    }
+
     public override Task<bool> DeleteAsync(KeyWorkAreaRequest request, CancellationToken cancellationToken = default)
         => ChangeAsync(request.Id, _ => base.DeleteAsync(request, cancellationToken), cancellationToken);
 

@@ -10,6 +10,7 @@ using Microsoft.Extensions.DependencyInjection;
 using NetTopologySuite.Geometries;
 
 using RenneVik.Core;
+using RenneVik.Request;
 using RenneVik.Earthwork.Entity;
 using RenneVik.Earthwork.Request;
 using RenneVik.Earthwork.Response;
@@ -78,6 +79,13 @@ public class WorkAreaTests(AppFixture app)
         var moved = Area("North", 120.005, 30.005);
         moved.Id = north.Id;
         Assert.True(await SetAsync(moved, project));
+
+        // A refused Sync leaves no fence of its items in the cache.
+        var sync = await app.PostAsync("WorkArea/Sync", new SyncRequest<SetWorkAreaRequest> { Items = [Area("X", 121, 31).Adapt<SetWorkAreaRequest>(), Area("Y", 121.005, 31.005).Adapt<SetWorkAreaRequest>()] }, project);
+        Assert.Equal(HttpStatusCode.BadRequest, sync.StatusCode);
+        await app.SetTruckAsync(project, "sync");
+        var position = new SetTruckPositionRequest { TruckKey = app.Gps(project, "sync"), Location = new Point(121.002, 31.002), Time = T0 };
+        Assert.Empty(await app.PostAsync<TruckLogResponse[]>("GeoFence/GetTruckLog", position, project));
     }
 
     [Fact]
