@@ -28,7 +28,8 @@ public class TruckLogService(EarthworkDbContext db, IGeoFenceService geoFence) :
             var latest = await db.Set<TruckLog>().Where(l => l.TruckId == visit.TruckId).OrderByDescending(l => l.Id).FirstOrDefaultAsync(cancellationToken);
             if (latest?.AreaId == visit.AreaId)
             {
-                latest.OutTime = visit.OutTime;
+                latest.InTime = visit.InTime < latest.InTime ? visit.InTime : latest.InTime;
+                latest.OutTime = visit.OutTime > latest.OutTime ? visit.OutTime : latest.OutTime;
             }
             else
             {

@@ -136,6 +136,7 @@ public class WorkAreaTests(AppFixture app)
 
         Assert.True(await WriteAsync(gpsNo, 120.005, 30.005, T0));
         Assert.True(await WriteAsync(gpsNo, 120.006, 30.005, T0.AddMinutes(1)));
+        Assert.True(await WriteAsync(gpsNo, 120.004, 30.005, T0.AddMinutes(-1))); // reaches the log late
         Assert.True(await WriteAsync(gpsNo, 120.105, 30.005, T0.AddMinutes(2)));
         Assert.True(await WriteAsync(gpsNo, 121, 31, T0.AddMinutes(3)));
         Assert.False(await WriteAsync($"X{project}", 120.005, 30.005, T0));
@@ -143,7 +144,7 @@ public class WorkAreaTests(AppFixture app)
         await app.InDbAsync(async db =>
         {
             var logs = await db.Set<TruckLog>().Where(l => l.TruckId == truckId).OrderBy(l => l.Id).ToListAsync();
-            Assert.Equal([(a, T0, T0.AddMinutes(1)), (b, T0.AddMinutes(2), T0.AddMinutes(2))], logs.Select(l => (l.AreaId, l.InTime, l.OutTime)));
+            Assert.Equal([(a, T0.AddMinutes(-1), T0.AddMinutes(1)), (b, T0.AddMinutes(2), T0.AddMinutes(2))], logs.Select(l => (l.AreaId, l.InTime, l.OutTime)));
             Assert.All(logs, l => Assert.True(l.IsValid && l.ProjectId == project && l.OwnerId == 1));
         });
     }
