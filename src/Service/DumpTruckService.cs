@@ -1,5 +1,3 @@
-using System.Globalization;
-
 using Microsoft.EntityFrameworkCore;
 
 using RenneVik.Earthwork.Entity;
@@ -88,7 +86,7 @@ public class DumpTruckService(EarthworkDbContext db, CurrentUser user, Gps51Clie
     {
         var position = record.ToTruckPosition(truck.GpsNo);
         truck.Speed = record.Speed;
-        truck.CurrentPosition = string.Create(CultureInfo.InvariantCulture, $"{record.Callon},{record.Callat}");
+        truck.CurrentPosition = position.Location.ToPosition();
         truck.CurrentTotaloil = (decimal)Math.Round(record.Totaloil, 1);
         truck.State = position.Time < DateTime.Now.AddMinutes(-10) ? DeviceStatus.Offline : record.Speed > 0 ? DeviceStatus.Moving : DeviceStatus.Stopped;
         truck.ModifyTime = DateTime.Now;

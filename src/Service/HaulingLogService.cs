@@ -1,5 +1,3 @@
-using System.Globalization;
-
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 
@@ -51,11 +49,11 @@ public class HaulingLogService(EarthworkDbContext db, CurrentUser user)
                 Category = (int)(fill ? TransportCategory.填土 : TransportCategory.弃土),
                 IsComfirm = !(fill && dump),
                 UpAreaId = up.AreaId,
-                UpPosition = Position(centres.GetValueOrDefault(up.AreaId)),
+                UpPosition = centres.GetValueOrDefault(up.AreaId).ToPosition(),
                 UpInTime = up.InTime,
                 UpOutTime = up.OutTime,
                 DownAreaId = down.AreaId,
-                DownPosition = Position(centres.GetValueOrDefault(down.AreaId)),
+                DownPosition = centres.GetValueOrDefault(down.AreaId).ToPosition(),
                 DownInTime = down.InTime,
                 DownOutTime = down.OutTime,
                 Duration = (long)(down.OutTime - up.InTime).TotalSeconds,
@@ -162,12 +160,6 @@ public class HaulingLogService(EarthworkDbContext db, CurrentUser user)
             InTime = h.UpInTime,
             OutTime = h.DownOutTime,
         });
-
-    /// <summary>
-    /// An area centre as "lon,lat".
-    /// </summary>
-    private static string Position(Point centre)
-        => centre == null ? null : string.Create(CultureInfo.InvariantCulture, $"{centre.X},{centre.Y}");
 
     /// <summary>
     /// Haversine distance between two track points in km.

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using RenneVik.Earthwork;
 
@@ -20,4 +21,10 @@ public static class GeometryExtentions
         return new CoordinatePoint { X = geometry.Coordinate.X, Y = geometry.Coordinate.Y, Z = geometry.Coordinate.Z, M = geometry.Coordinate.M };
 
     }
+
+    /// <summary>
+    /// A point as "lon,lat", the same on every locale; null for no point.
+    /// </summary>
+    internal static string ToPosition(this Point point)
+        => point == null ? null : string.Create(CultureInfo.InvariantCulture, $"{point.X},{point.Y}");
 }
