@@ -75,6 +75,9 @@ public class WorkAreaTests(AppFixture app)
         var empty = Area("Empty", 121, 31);
         empty.FenceAreaItems = [];
         Assert.Equal(HttpStatusCode.BadRequest, (await app.PostAsync("WorkArea/SetWorkArea", empty, project)).StatusCode);
+        var triangle = Area("Triangle", 122, 32);
+        triangle.FenceAreaItems = triangle.FenceAreaItems.Take(3);
+        Assert.True(await SetAsync(triangle, project));
 
         var moved = Area("North", 120.005, 30.005);
         moved.Id = north.Id;
