@@ -65,9 +65,8 @@ public static class ObjectExtentions
         if (!first.Equals(last))
         {
             // 如果首尾不同，则添加首节点到末尾以闭合多边形
-            CoordinateZM[] closedCoordinates = coordinates.Concat(new[] { first! }).ToArray();
             // Example: points A, B, C become the ring A, B, C, A.
-            coordinates = closedCoordinates;
+            coordinates = coordinates.Concat(new[] { first }).ToArray();
         }
 
         // 检查是否有足够的坐标形成多边形（至少需要4个坐标，包括闭合点）
