@@ -147,7 +147,7 @@ public class ExportWorkAreaStatSummaryResponse : WorkAreaStatPageResponse
     [Display(Name = "挖土作业量（m3）")]
     [DisplayName("挖土作业量（m3）")]
     [ExcelColumn(Name = "挖土作业量（m3）", Index = 3)]
-    public virtual decimal FillWithSoilTotalVolume =>
+    public virtual decimal ExcavationTotalVolume =>
         !CategoryStatItems.HasVal() || !CategoryStatItems.Any(g => g.Value == WorkAreaCategory.取土) ? decimal.Zero : CategoryStatItems.FirstOrDefault(f => f.Value == WorkAreaCategory.取土).Text.TotalVolume;
     /// <summary>
     /// 作业量
