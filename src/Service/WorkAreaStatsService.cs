@@ -10,7 +10,7 @@ using WorkAreaCategoryEntity = RenneVik.Earthwork.Entity.WorkAreaCategory;
 namespace RenneVik.Earthwork.Service;
 
 /// <summary>
-/// Daily statistics per work area and kind, built from the valid hauls (J13).
+/// Daily statistics per work area and kind, built from the valid hauls.
 /// </summary>
 public class WorkAreaStatsService(EarthworkDbContext db, CurrentUser user)
     : CrudService<WorkAreaStats, WorkAreaStatsItemResponse, WorkAreaStatsResponse, SetWorkAreaStatsRequest, KeyWorkAreaStatsRequest, PageWorkAreaStatsRequest, ListWorkAreaStatsRequest>(db, user), IWorkAreaStatsService
